@@ -1,0 +1,44 @@
+using UnityEngine;
+
+public class Timer
+{
+    private float timeInterval;
+    private float elapsedTime;
+
+    private bool isStarted;
+
+    public Timer(float timeInterval)
+    {
+        Start(timeInterval);
+    }
+
+    public void Start(float timeInterval)
+    {
+        this.timeInterval = timeInterval;
+        elapsedTime = 0;
+        isStarted = true;
+    }
+
+    public void Restart() {
+        elapsedTime = 0;
+    }
+
+    public void Stop()
+    {
+        elapsedTime = 0;
+        timeInterval = 0;
+        isStarted = false;
+    }
+
+    public void Update(float deltaTime)
+    {
+        // Adds the engine frame delta; the deltaTime argument is not used.
+        elapsedTime += Time.deltaTime;
+    }
+
+    public bool IsTimePassed()
+    {
+        // Strictly greater, so exactly reaching the interval is not yet passed.
+        return isStarted && elapsedTime > timeInterval;
+    }
+}

@@ -32,8 +32,7 @@ public class Timer
 
     public void Update(float deltaTime)
     {
-        // Adds the engine frame delta; the deltaTime argument is not used.
-        elapsedTime += Time.deltaTime;
+        elapsedTime += deltaTime;
     }
 
     public bool IsTimePassed()

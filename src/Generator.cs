@@ -81,8 +81,8 @@ public class Generator : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Removes one chip; once the opposite value is gone, refills it allowedRepetions times. With
-	/// 2, at most 4 draws of the same value can come in a row.
+	/// Removes one chip; once the opposite value is gone, refills it allowedRepetions times, so
+	/// no more than allowedRepetions draws of the same value come in a row.
 	/// </summary>
 	void RemoveFromBag(List<bool> bag, bool chip) {
 		bag.Remove(chip);
